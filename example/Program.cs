@@ -124,7 +124,8 @@ public static class Program {
 		}
 		var prefabs = Make("Prefabs");
 		prefabs.SetActive(false);
-		Make("Player Manager").AddComponent<PlayerManager>().players = new[] { Car("Car 0", typeof(LastPlayerScript), prefabs.transform, false), Car("Car 1", typeof(LastPlayerScript), prefabs.transform, false) };
+		gm.playerManager = Make("Player Manager");
+		gm.playerManager.AddComponent<PlayerManager>().players = new[] { Car("Car 0", typeof(LastPlayerScript), prefabs.transform, false), Car("Car 1", typeof(LastPlayerScript), prefabs.transform, false) };
 		Make("Constant").AddComponent<Constant>();
 	}
 }

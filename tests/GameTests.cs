@@ -93,6 +93,24 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void TheCarSelectorSpawnsTheChosenCar() {
+		Menu();
+		Run("click GameManager.CarSelectorOpen", "wait 2.9");
+		Assert.Null(GameObject.FindGameObjectWithTag("Player"));
+		Assert.False(gm.carContainer.activeSelf);
+		Run("wait 0.2");
+		Assert.True(gm.carContainer.activeSelf);
+		Run("click GameManager.SelectCar 1");
+		Assert.Equal(1, PlayerPrefs.GetInt("Current Car"));
+		Assert.Equal("Car 1(Clone)", Assert.Single(Engine.objects, o => o.tag == "Player" && o.activeInHierarchy).name);
+		Assert.True(gm.mainMenu.activeSelf && gm.levels[0].activeSelf);
+		Run("click GameManager.Play", "wait 1");
+		Assert.InRange(car.transform.position.z, 9.5f, 10.5f);
+		Run("click GameManager.Retry", "wait 0.02");
+		Assert.Equal("Car 1(Clone)", car.gameObject.name);
+	}
+
+	[Fact]
 	public void SettingsSaveTheSoundAndCloseReturnsToTheMenu() {
 		Menu(0, 1);
 		Run("click GameManager.SettingsOpen", "sound off", "wait 0.02");

@@ -191,6 +191,12 @@ public class GameManager : MonoBehaviour {
 		Destroy (GameObject.FindGameObjectWithTag ("Player"));
 	}
 
+	public void SelectCar(int car) {
+		PlayerPrefs.SetInt ("Current Car", car);
+		playerManager.GetComponent <PlayerManager> ().PlayerInstantiate ();
+		Close ();
+	}
+
 	public void Continue() {
 		mainMenu.SetActive (false);
 		settings.SetActive (false);
