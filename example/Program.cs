@@ -7,10 +7,15 @@ using UnityEngine.UI;
 
 public static class Program {
 	static readonly string[] screens = { "mainMenu", "settings", "carSelector", "gameCompleteUI", "loading", "gameOverUI", "mainCanvas", "carContainer", "menu", "explosion" };
+	static readonly string[] controllers = { "PlayerScript", "NewPlayerScript", "NewPlayerScript1", "NewPlayerScript2", "NewPlayerScript3" };
 	static int shown;
 
 	public static int Main(string[] args) {
-		Console.WriteLine(Start());
+		if (args.Length > 0 && !controllers.Contains(args[0])) {
+			Console.Error.WriteLine($"'{args[0]}' is no car controller; there are: {string.Join(", ", controllers)}");
+			return 1;
+		}
+		Console.WriteLine(Start(args.FirstOrDefault()));
 		for (string line; (line = Console.ReadLine()) != null; ) {
 			Console.WriteLine(Command(line));
 			if (AndroidJavaObject.calls.Any(c => c.method == "exit")) break;
@@ -18,11 +23,12 @@ public static class Program {
 		return 0;
 	}
 
-	// Registers the scenes and loads the first one, the health advisory screen.
-	public static string Start() {
+	// Registers the scenes and loads the first one, the health advisory screen, or with a car controller's name its test drive.
+	public static string Start(string controller = null) {
 		Engine.scenes["Health"] = AdvisoryScene;
 		Engine.scenes["Game Scene"] = GameScene;
-		SceneManager.LoadScene("Health");
+		Engine.scenes["Test Drive"] = () => TestDrive(typeof(GameManager).Assembly.GetType(controller));
+		SceneManager.LoadScene(controller == null ? "Health" : "Test Drive");
 		Engine.Frame(0.02f);
 		return State();
 	}
@@ -68,6 +74,7 @@ public static class Program {
 		if (GameObject.FindGameObjectWithTag("Player") is GameObject car) {
 			s += $" | {car.name} at {car.transform.position} heading {car.transform.eulerAngles.y:F0}";
 			if (car.GetComponent<LastPlayerScript>() is LastPlayerScript p) s += $" speed {p.speed} gameOver {p.gameOver}";
+			else if (car.GetComponent<Rigidbody>() is Rigidbody r) s += $" useGravity {r.useGravity} isKinematic {r.isKinematic}";
 		}
 		s += $" | sound paused {AudioListener.pause}";
 		var calls = AndroidJavaObject.calls.Skip(shown).Select(c => $"{c.method}({string.Join(", ", c.args)})").ToList();
@@ -127,5 +134,15 @@ public static class Program {
 		gm.playerManager = Make("Player Manager");
 		gm.playerManager.AddComponent<PlayerManager>().players = new[] { Car("Car 0", typeof(LastPlayerScript), prefabs.transform, false), Car("Car 1", typeof(LastPlayerScript), prefabs.transform, false) };
 		Make("Constant").AddComponent<Constant>();
+	}
+
+	// A floor, a wall ahead and one car carrying the controller, with the angles that NewPlayerScript1 needs to turn.
+	static void TestDrive(Type controller) {
+		Box("Ground", "Ground", null, new Vector3(0, -0.5f, 0), new Vector3(200, 1, 200));
+		Box("Wall", "Wall", null, new Vector3(0, 0.5f, 30), new Vector3(40, 1, 1));
+		var rigidbody = Car(controller.Name, controller, null, true).GetComponent<Rigidbody>();
+		rigidbody.isKinematic = true;
+		rigidbody.useGravity = false;
+		if (rigidbody.GetComponent<NewPlayerScript1>() is NewPlayerScript1 drift) drift.rotationAngleRight = 90;
 	}
 }
