@@ -95,6 +95,8 @@ public class GameTests {
 	[Fact]
 	public void TheCarSelectorSpawnsTheChosenCar() {
 		Menu();
+		var console = new StringWriter();
+		Console.SetOut(console);
 		Run("click GameManager.CarSelectorOpen", "wait 2.9");
 		Assert.Null(GameObject.FindGameObjectWithTag("Player"));
 		Assert.False(gm.carContainer.activeSelf);
@@ -104,6 +106,7 @@ public class GameTests {
 		Assert.Equal(1, PlayerPrefs.GetInt("Current Car"));
 		Assert.Equal("Car 1(Clone)", Assert.Single(Engine.objects, o => o.tag == "Player" && o.activeInHierarchy).name);
 		Assert.True(gm.mainMenu.activeSelf && gm.levels[0].activeSelf);
+		Assert.DoesNotContain("Exception", console.ToString());
 		Run("click GameManager.Play", "wait 1");
 		Assert.InRange(car.transform.position.z, 9.5f, 10.5f);
 		Run("click GameManager.Retry", "wait 0.02");

@@ -87,6 +87,7 @@ public class GameManager : MonoBehaviour {
 		{
 			AudioListener.pause = true;
 		}
+		if (GameObject.FindGameObjectWithTag ("Player") == null) return;
 		if (GameObject.FindGameObjectWithTag ("Player").GetComponent <LastPlayerScript> ().gameOver == true && gameComplete == false) {
 			gameOver = true;
 			GameOver ();
@@ -146,6 +147,7 @@ public class GameManager : MonoBehaviour {
 			}
 
 			levels[randomNum].SetActive (true);
+			num = randomNum;
 		} else {
 			for (int i = 0; i < levels.Length; i++)
 			{
