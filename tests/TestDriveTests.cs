@@ -26,6 +26,7 @@ public class TestDriveTests {
 		Assert.Equal(0, Course("wait 1"), 1);
 		Assert.InRange(Course("tap", "wait 1"), 5, 120);
 		if (turnsBack) Assert.Equal(0, Course("tap", "wait 2"), 1);
+		else for (int i = 0; i < 2; i++) Assert.InRange(Course("tap", "wait 2"), 15, 120);
 	}
 
 	[Fact]

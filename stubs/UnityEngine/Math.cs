@@ -73,10 +73,11 @@ namespace UnityEngine {
 	public static class Mathf {
 		public static float Sin(float f) => MathF.Sin(f);
 
-		public static float LerpAngle(float a, float b, float t) {
-			float delta = ((b - a) % 360 + 360) % 360;
-			if (delta > 180) delta -= 360;
-			return a + delta * Math.Clamp(t, 0, 1);
+		public static float DeltaAngle(float current, float target) {
+			float delta = ((target - current) % 360 + 360) % 360;
+			return delta > 180 ? delta - 360 : delta;
 		}
+
+		public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Math.Clamp(t, 0, 1);
 	}
 }

@@ -28,6 +28,7 @@ public class NewPlayerScript3 : MonoBehaviour {
 		if (Input.GetMouseButtonDown(0) ||
 			Input.GetKeyDown(KeyCode.Space))
 		{
+			rotatingVector = transform.localEulerAngles;
 			if (transform.eulerAngles.y == 0)
 			{
 				isRotating = true;
@@ -54,7 +55,7 @@ public class NewPlayerScript3 : MonoBehaviour {
 
 		Debug.Log(transform.eulerAngles.y);
 
-		if (transform.localEulerAngles.y > 10f)
+		if (Mathf.DeltaAngle(rotatingVector.y, transform.localEulerAngles.y) > 10f)
 		{
 			isRotating = false;
 		}
