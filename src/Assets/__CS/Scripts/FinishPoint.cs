@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class FinishPoint : MonoBehaviour {
 
-	private int i;
+	private int arrivals;
 	public int player;
 
 	// Use this for initialization
 	void Start () {
 
-	i=0;
+	arrivals=0;
 		
 	}
 	
@@ -19,10 +19,10 @@ public class FinishPoint : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other)
 	{
-		i++;
+		arrivals++;
 		if (other.gameObject.tag == "Player")
 		{
-			player=i;
+			player=arrivals;
 		}
 	}
 }
