@@ -67,8 +67,8 @@ public class LastPlayerScript : MonoBehaviour
         transform.Translate(direction * speed * Time.deltaTime);//向前移动
 
         if (gameOver) {
-			float currintY= Physics.gravity.y-Time.deltaTime*0.001f;
-			Vector3 g=new  Vector3(0,currintY,0);
+			float currentY= Physics.gravity.y-Time.deltaTime*0.001f;
+			Vector3 g=new  Vector3(0,currentY,0);
 			Physics.gravity=g;
         }
        
